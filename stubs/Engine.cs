@@ -94,20 +94,8 @@ namespace UnityEngine
             realtime += frameTime;
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
-            var live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in live.Where(b => !b.awoken).ToList())
-                if (Alive(b) && !b.awoken)
-                {
-                    b.awoken = true;
-                    Send(b, "Awake");
-                }
-            foreach (var b in live.Where(b => !b.started).ToList())
-                if (Alive(b) && b.enabled && !b.started)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                }
-            foreach (var b in live)
+            StartNew();
+            foreach (var b in Live())
                 if (Alive(b) && b.enabled && b.started)
                     Send(b, "Update");
             Triggers();
@@ -117,6 +105,30 @@ namespace UnityEngine
             foreach (var r in routines.ToList())
                 if (r.due <= time && r.realDue <= realtime && routines.Remove(r))
                     Step(r);
+            StartNew();
+        }
+
+        static List<MonoBehaviour> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+
+        /// <summary>Awake, then Start, for the behaviours that have not had them, until no new
+        /// ones appear: what a frame creates has started before the frame ends.</summary>
+        static void StartNew()
+        {
+            for (var fresh = Live().Where(b => !b.awoken || (b.enabled && !b.started)).ToList(); fresh.Count > 0;
+                 fresh = Live().Where(b => !b.awoken || (b.enabled && !b.started)).ToList())
+            {
+                foreach (var b in fresh.Where(b => !b.awoken))
+                {
+                    b.awoken = true;
+                    Send(b, "Awake");
+                }
+                foreach (var b in fresh)
+                    if (Alive(b) && b.enabled && !b.started)
+                    {
+                        b.started = true;
+                        Send(b, "Start");
+                    }
+            }
         }
 
         /// <summary>Runs a coroutine to its next yield; it stops with its object.</summary>

@@ -52,10 +52,7 @@ namespace UnityEngine
             copy.name = root.name + "(Clone)";
             foreach (var c in copy.GetComponentsInChildren<Component>(true))
                 if (c is not Transform)
-                    for (var t = c.GetType(); t != null; t = t.BaseType)
-                        foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                            if (!f.FieldType.IsValueType)
-                                f.SetValue(c, Remap(f.GetValue(c), map));
+                    RemapFields(c, map);
             return (T)map[original];
         }
 
@@ -106,10 +103,16 @@ namespace UnityEngine
                 return done;
             var copy = memberwiseClone.Invoke(value, null);
             map[value] = copy;
-            foreach (var f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.FieldType.IsValueType)
-                    f.SetValue(copy, Remap(f.GetValue(copy), map));
+            RemapFields(copy, map);
             return copy;
+        }
+
+        static void RemapFields(object copy, Dictionary<object, object> map)
+        {
+            for (var t = copy.GetType(); t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.FieldType.IsValueType)
+                        f.SetValue(copy, Remap(f.GetValue(copy), map));
         }
     }
 
