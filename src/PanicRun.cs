@@ -241,7 +241,7 @@ public class PanicRun : BaseMenu {
 			bg.GetComponent<Image> ().sprite = bgSprite [4];
 			character.GetComponent<Image> ().sprite = runningFour [1];
 			character.GetComponent<Image> ().SetNativeSize ();
-			levelFourStuff.SetActive (false);	
+			levelFourStuff.SetActive (true);	
 			Window.SetActive (false);
 			levelOneStuff.SetActive (false);
 			levelTwoStuff.SetActive (false);
