@@ -71,7 +71,7 @@ public abstract class GameTest : IDisposable
             {
                 Tap("HurdleButton" + (column + 1));
                 Engine.Wait(0.5f);
-                return (frame + 27) * Engine.frameTime;
+                return (frame + 2) * Engine.frameTime + 0.5f;
             }
         }
         throw new Exception("no chance to hit the character");

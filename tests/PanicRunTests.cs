@@ -16,7 +16,7 @@ public class PanicRunTests : GameTest
         Assert.Equal(GameManager.GameState.PanicRun, Shown);
         Assert.Equal("7", Run.currentCoins.text);
         Assert.True(SoundManager.Instance.Looper.isPlaying);
-        Assert.Equal("BGz0", SoundManager.Instance.Looper.clip.name);
+        Assert.Same(SoundManager.Instance.BGz[0], SoundManager.Instance.Looper.clip);
         Assert.True(Run.tutorialPopUp.activeInHierarchy);
         Assert.True(Run.survivalText.activeInHierarchy);
         Assert.False(Run.timeTrail.activeInHierarchy);
@@ -28,8 +28,9 @@ public class PanicRunTests : GameTest
             if (i > 2)
                 Assert.Single(Run.windowArray, w => w.GetComponent<Image>().sprite == Run.windowOn);
         }
-        Assert.Contains(xs, x => x > 200);
-        Assert.Contains(xs, x => x < -200);
+        // The first run takes the character right; after it, it keeps going both ways.
+        Assert.Contains(xs.Skip(4), x => x > 200);
+        Assert.Contains(xs.Skip(4), x => x < -200);
     }
 
     [Fact]
