@@ -114,8 +114,8 @@ namespace UnityEngine
         /// ones appear: what a frame creates has started before the frame ends.</summary>
         static void StartNew()
         {
-            for (var fresh = Live().Where(b => !b.awoken || (b.enabled && !b.started)).ToList(); fresh.Count > 0;
-                 fresh = Live().Where(b => !b.awoken || (b.enabled && !b.started)).ToList())
+            List<MonoBehaviour> fresh;
+            while ((fresh = Live().Where(b => !b.awoken || (b.enabled && !b.started)).ToList()).Count > 0)
             {
                 foreach (var b in fresh.Where(b => !b.awoken))
                 {
