@@ -64,8 +64,8 @@ public static class Scene
         var menu = run.frontMainMenu = Make("frontMainMenu", root);
         run.frontCharacter = Runner("frontCharacter", menu, null);
         run.currentCoins = Label("currentCoins", menu);
-        run.survivalText = Label("survivalText", menu, "TIME TRIAL").gameObject;
-        run.timeTrail = Label("timeTrail", menu, "SURVIVAL").gameObject;
+        run.survivalText = Label("survivalText", menu, "SURVIVAL").gameObject;
+        run.timeTrail = Label("timeTrail", menu, "TIME TRIAL").gameObject;
         Button("ModeBack", menu, run.ButtonModeBackClick);
         Button("ModeNext", menu, run.ButtonModeNextClick);
         Button("Play", menu, run.OnPlayButtonClick);

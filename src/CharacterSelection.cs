@@ -281,48 +281,48 @@ public class CharacterSelection : BaseMenu
         else if (counter == 6)
         {
             PlayerPrefs.SetInt("Index", 1);
+            charaterName = "Pigglie";
             
             if (PlayerPrefs.GetInt("Level-1") == 0)
             {
                 PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin") - 30);
                 PlayerPrefs.SetInt("Level-1", 1);
                 coin = 30;
-                charaterName = "Pigglie";
             }
             
         }
         else if (counter == 7)
         {
             PlayerPrefs.SetInt("Index", 2);
+            charaterName = "Kooklie";
             
             if (PlayerPrefs.GetInt("Level-2") == 0)
             {
                 PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin") - 50);
                 PlayerPrefs.SetInt("Level-2", 1);
                 coin = 50;
-                charaterName = "Kooklie";
             }
         }
         else if (counter == 8)
         {
             PlayerPrefs.SetInt("Index", 3);
+            charaterName = "Jugglie";
             if (PlayerPrefs.GetInt("Level-3") == 0)
             {
                 PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin") - 80);
                 PlayerPrefs.SetInt("Level-3", 1);
                 coin = 80;
-                charaterName = "Jugglie";
             }
         }
         else if (counter == 9)
         {
             PlayerPrefs.SetInt("Index", 4);
+            charaterName = "Googlie";
             if (PlayerPrefs.GetInt("Level-4") == 0)
             {
                 PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin") - 150);
                 PlayerPrefs.SetInt("Level-4", 1);
                 coin = 150;
-                charaterName = "Googlie";
             }
         }
 

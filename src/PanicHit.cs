@@ -109,7 +109,7 @@ public class PanicHit : MonoBehaviour{
                 Singleton<SoundManager>.Instance.StopOneShotSfxLoop();
                 Singleton<SoundManager>.Instance.PlayOneShotSFXLoop(Singleton<SoundManager>.Instance.characterFiveCrazy);
             }
-            if (Singleton<GameManager>.Instance._GAME_MODE == 1)
+            if (Singleton<GameManager>.Instance._GAME_MODE == 2)
             {
                 StartCoroutine(CrazyAnimation(other.gameObject));
             }
@@ -125,7 +125,7 @@ public class PanicHit : MonoBehaviour{
         GetComponents<SpriteAnimation>()[1].enabled = false;
         GetComponents<SpriteAnimation>()[0].enabled = true;
         yield return new WaitForSeconds(0.5f);
-        if (transform.rotation.y == -180f){
+        if (transform.rotation.y == -1f){
             Debug.Log("I run -->");
             Singleton<GameManager>.Instance.isHitMovememt = true;
             if (PlayerPrefs.GetInt("Level-0") == 1 && PlayerPrefs.GetInt("Index") == 0)
@@ -201,7 +201,7 @@ public class PanicHit : MonoBehaviour{
         yield return new WaitForSeconds(0.6f);
         character.GetComponents<SpriteAnimation>()[2].enabled = false;
         character.GetComponents<SpriteAnimation>()[0].enabled = true;
-        if (transform.rotation.y == -180f)
+        if (character.transform.rotation.y == -1f)
         {
             Debug.Log("I run -->");
             if (PlayerPrefs.GetInt("Level-0") == 1 && PlayerPrefs.GetInt("Index") == 0)

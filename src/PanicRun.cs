@@ -622,8 +622,8 @@ public class PanicRun : BaseMenu {
 		}
 		else
 		{
-			// In mode 1 a 60 second clock is started. Any other mode runs without a clock.
-			if(Singleton<GameManager>.Instance._GAME_MODE == 1)
+			// In mode 2 a 60 second clock is started. Any other mode runs without a clock.
+			if(Singleton<GameManager>.Instance._GAME_MODE == 2)
 			{
 				myMin = 0;
 				mySec = 60;

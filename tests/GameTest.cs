@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -44,12 +45,32 @@ public abstract class GameTest : IDisposable
 
     protected static int Score => GameManager.Instance.SCORE;
 
+    /// <summary>-1 while the character faces forward (its -180 degree turn), 0 while it faces back.</summary>
+    static float Facing => Run.character.transform.rotation.y;
+
+    /// <summary>Drops hurdles until one has landed while the character faced each way, and checks
+    /// that it has turned round the given seconds after each.</summary>
+    protected static void TurnsAfter(Action drop, float seconds)
+    {
+        var faced = new HashSet<float>();
+        while (faced.Count < 2)
+        {
+            drop();
+            float facing = Facing;
+            Engine.Wait(seconds);
+            Assert.NotEqual(facing, Facing);
+            faced.Add(facing);
+        }
+    }
+
     protected static bool HurdlesReady => Run.hurdleArray.All(b => b.GetComponent<SpriteButton>().enabled);
 
     protected static string Saved => File.ReadAllText("PlayerPrefs.txt");
 
+    /// <summary>Starts a time trial.</summary>
     protected static void StartRound()
     {
+        Tap("ModeNext");
         Tap("Play");
         Tap("Tutorial");
     }

@@ -49,6 +49,7 @@ public class PanicRunTests : GameTest
     [Fact]
     public void TheTutorialStartsTheClockOnceSeenAndSurvivalRunsWithoutOne()
     {
+        Tap("ModeNext");
         Tap("Play");
         Assert.True(Run.tutorialPopUp.activeInHierarchy);
         Assert.False(Run.clock.activeInHierarchy);
@@ -57,12 +58,13 @@ public class PanicRunTests : GameTest
         Assert.False(Run.tutorialPopUp.activeInHierarchy);
         Engine.Wait(2);
         Assert.Equal("58", Run.sec.text);
+        Assert.Contains("Gameplay:Level:TimeTrial", Output);
         Assert.Equal(SoundManager.Instance.characterOneRuning, SoundManager.Instance.OneShotSfxLoop.clip);
         Assert.True(SoundManager.Instance.OneShotSfxLoop.isPlaying);
 
         Open();
         Assert.False(Run.tutorialPopUp.activeInHierarchy);
-        Tap("ModeNext");
+        Tap("ModeBack");
         Tap("Play");
         Assert.False(Run.clock.activeInHierarchy);
         Assert.True(Run.UI.activeInHierarchy);
@@ -90,6 +92,9 @@ public class PanicRunTests : GameTest
         Engine.Wait(2);
         Assert.True(HurdlesReady);
         Assert.All(Run.realHurdleArray, h => Assert.Equal(400, h.transform.localPosition.y));
+
+        // After a hit the character turns and runs the other way, whichever way it faced.
+        TurnsAfter(() => Hit(), 1.5f);
     }
 
     [Fact]
@@ -102,10 +107,12 @@ public class PanicRunTests : GameTest
         Engine.Wait(1);
         Assert.True(HurdlesReady);
         Assert.False(Run.gameOverPopUp.activeInHierarchy);
+        // After the crazy spell the character runs the other way, whichever way it faced.
+        TurnsAfter(Miss, 1);
 
         Tap("Pause");
         Tap("Home");
-        Tap("ModeNext");
+        Tap("ModeBack");
         Tap("Play");
         Miss();
         Assert.True(Run.gameOverPopUp.activeInHierarchy);
