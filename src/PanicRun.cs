@@ -313,8 +313,6 @@ public class PanicRun : BaseMenu {
 		// The result is 0 to 8, so windowArray needs at least nine entries and only the first nine
 		// are ever lit.
 		int rand = Random.Range (0, 9);
-		int rand1 = Random.Range (0, 9);
-		int rand2 = Random.Range (0, 9);
 
 		windowArray [rand].GetComponent<Image> ().sprite = windowOn;
 		windowArray [rand].GetComponent<Image> ().SetNativeSize ();
@@ -429,7 +427,7 @@ public class PanicRun : BaseMenu {
 	public void CharacterBackward()
 	{
 		// Gives 1 or 2. A 1 picks the long run to x 470; a 2 picks the short run to x 235.
-		int randomForward = Random.Range(1, 3);
+		int randomBackward = Random.Range(1, 3);
 
 		// A pending hit move takes priority here too, with a fixed 0.5 second run. The flag is
 		// cleared so it applies to one move only.
@@ -454,7 +452,7 @@ public class PanicRun : BaseMenu {
 			frontCharacter.GetComponents<TweenPosition> () [0].to = new Vector3 (470, -216, 0);
 			frontCharacter.GetComponents<TweenPosition>() [0].ResetAndPlay ();
 		}
-		else if(randomForward == 1)
+		else if(randomBackward == 1)
 		{
 			// Int overload gives a duration of 2 or 3 seconds.
 			float randomTime = Random.Range(2, 4);
