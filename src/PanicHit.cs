@@ -69,7 +69,7 @@ public class PanicHit : MonoBehaviour{
             GetComponents<SpriteAnimation>()[1].enabled = true;
             panicRunScript.ScoreUpdate();
 
-            StartCoroutine(CoroutineWithMultipleParameters(other.gameObject));
+            StartCoroutine(DizzyAnimation(other.gameObject));
         }else if (name.Equals("hit") && other.name.Equals("Hurdle"))
         {
             Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.LoudPuff);
@@ -120,7 +120,7 @@ public class PanicHit : MonoBehaviour{
         }
     }
 
-    IEnumerator CoroutineWithMultipleParameters(GameObject other){
+    IEnumerator DizzyAnimation(GameObject other){
         yield return new WaitForSeconds(1f);
         GetComponents<SpriteAnimation>()[1].enabled = false;
         GetComponents<SpriteAnimation>()[0].enabled = true;
