@@ -133,7 +133,7 @@ public class CharacterSelection : BaseMenu
             characterTwo.GetComponents<TweenPosition>()[1].PlayForward();
             characterThree.GetComponents<TweenPosition>()[0].PlayForward();
             counter = counter + 1;
-            coinCount.text = "" + 50;
+            coinCount.text = "50";
             if (PlayerPrefs.GetInt("coin") >= 50 || PlayerPrefs.GetInt("Level-2") == 1)
             {
                 buttonOkDisble.SetActive(false);
@@ -150,7 +150,7 @@ public class CharacterSelection : BaseMenu
             characterThree.GetComponents<TweenPosition>()[1].PlayForward();
             characterFour.GetComponents<TweenPosition>()[0].PlayForward();
             counter = counter + 1;
-            coinCount.text = "" + 80;
+            coinCount.text = "80";
 
             if (PlayerPrefs.GetInt("coin") >= 80 || PlayerPrefs.GetInt("Level-3") == 1)
             {
@@ -169,7 +169,7 @@ public class CharacterSelection : BaseMenu
             characterFive.GetComponents<TweenPosition>()[0].PlayForward();
             counter = counter + 1;
             buttonBack.SetActive(false);
-            coinCount.text = "" + 150;
+            coinCount.text = "150";
             if (PlayerPrefs.GetInt("coin") >= 150 || PlayerPrefs.GetInt("Level-4") == 1)
             {
                 buttonOkDisble.SetActive(false);
@@ -204,7 +204,7 @@ public class CharacterSelection : BaseMenu
             characterTwo.GetComponents<TweenPosition>()[1].PlayReverse();
             characterThree.GetComponents<TweenPosition>()[0].PlayReverse();
             counter = counter - 1;
-            coinCount.text = "" + 30;
+            coinCount.text = "30";
 
             if (PlayerPrefs.GetInt("coin") >= 30 || PlayerPrefs.GetInt("Level-1") == 1)
             {
@@ -222,7 +222,7 @@ public class CharacterSelection : BaseMenu
             characterThree.GetComponents<TweenPosition>()[1].PlayReverse();
             characterFour.GetComponents<TweenPosition>()[0].PlayReverse();
             counter = counter - 1;
-            coinCount.text = "" + 50;
+            coinCount.text = "50";
 
             if (PlayerPrefs.GetInt("coin") >= 50 || PlayerPrefs.GetInt("Level-2") == 1)
             {
@@ -241,7 +241,7 @@ public class CharacterSelection : BaseMenu
             characterFive.GetComponents<TweenPosition>()[0].PlayReverse();
             counter = counter - 1;
             buttonBack.SetActive(true);
-            coinCount.text = "" + 80;
+            coinCount.text = "80";
             
             if (PlayerPrefs.GetInt("coin") >= 80 || PlayerPrefs.GetInt("Level-3") == 1)
             {
@@ -267,21 +267,21 @@ public class CharacterSelection : BaseMenu
     {
         int coin = 0;
 
-        string charaterName=string.Empty;
+        string characterName=string.Empty;
 
         AdManager.Instance.ShowInterstitial();
         Singleton<SoundManager>.Instance.PlayOneShots(Singleton<SoundManager>.Instance.buttonSound);
         if (counter == 5)
         {
             PlayerPrefs.SetInt("Index", 0);
-            PlayerPrefs.SetInt("Level-" + 0, 1);
+            PlayerPrefs.SetInt("Level-0", 1);
             coin = 0;
-            charaterName = "Tooglie";
+            characterName = "Tooglie";
         }
         else if (counter == 6)
         {
             PlayerPrefs.SetInt("Index", 1);
-            charaterName = "Pigglie";
+            characterName = "Pigglie";
             
             if (PlayerPrefs.GetInt("Level-1") == 0)
             {
@@ -294,7 +294,7 @@ public class CharacterSelection : BaseMenu
         else if (counter == 7)
         {
             PlayerPrefs.SetInt("Index", 2);
-            charaterName = "Kooklie";
+            characterName = "Kooklie";
             
             if (PlayerPrefs.GetInt("Level-2") == 0)
             {
@@ -306,7 +306,7 @@ public class CharacterSelection : BaseMenu
         else if (counter == 8)
         {
             PlayerPrefs.SetInt("Index", 3);
-            charaterName = "Jugglie";
+            characterName = "Jugglie";
             if (PlayerPrefs.GetInt("Level-3") == 0)
             {
                 PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin") - 80);
@@ -317,7 +317,7 @@ public class CharacterSelection : BaseMenu
         else if (counter == 9)
         {
             PlayerPrefs.SetInt("Index", 4);
-            charaterName = "Googlie";
+            characterName = "Googlie";
             if (PlayerPrefs.GetInt("Level-4") == 0)
             {
                 PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin") - 150);
@@ -331,9 +331,9 @@ public class CharacterSelection : BaseMenu
         Singleton<MenuManager>.Instance.PushMenu(GameManager.GameState.PanicRun);
         if (coin > 0)
         {
-            GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Coins", (float)coin, "Character", charaterName);
+            GameAnalytics.NewResourceEvent(GAResourceFlowType.Sink, "Coins", coin, "Character", characterName);
         }
-        GameAnalytics.NewDesignEvent("UI-Tap:SelectCharacter:"+charaterName);
+        GameAnalytics.NewDesignEvent("UI-Tap:SelectCharacter:"+characterName);
     }
 
     public void OnUnlockAllPurchased(Product product)
