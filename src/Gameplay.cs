@@ -8,10 +8,10 @@ public class Gameplay : BaseMenu {
             Singleton<MenuManager>.Instance.PushMenu (GameManager.GameState.SelectionScene);
     }
 
-    public void OnFinishedTest(string abc,int a,GameObject hello)
+    public void OnFinishedTest(string message,int number,GameObject sender)
     {
-        Debug.Log(abc+" and "+ a);
-        Debug.Log(hello.name);
+        Debug.Log(message+" and "+ number);
+        Debug.Log(sender.name);
     }
 
 }
