@@ -137,7 +137,8 @@ public static class Scene
         select.buttonBack = Button("buttonBack", root, select.OnBackButtonPress);
         select.buttonNext = Button("buttonNext", root, select.OnNextButtonPress);
         select.coinCount = Label("coinCount", root);
-        Button("Tick", root, select.OnTickButtonPress);
+        // The greyed OK lies over the tick while the character costs more than the coins.
+        Button("Tick", root, () => { if (!select.buttonOkDisble.activeInHierarchy) select.OnTickButtonPress(); });
         select.buttonOkDisble = Make("buttonOkDisble", root, active: false);
         Button("Back", root, select.OnBackPress);
         Store(Make("UnlockAll", root), "Unlock All", select.OnUnlockAllPurchased, select.OnUnlockAllFailed);

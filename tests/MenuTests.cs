@@ -23,6 +23,8 @@ public class MenuTests : GameTest
         Tap("buttonBack");
         Assert.Equal("50", select.coinCount.text);
         Assert.True(select.buttonOkDisble.activeInHierarchy);
+        Tap("Tick");
+        Assert.Equal(GameManager.GameState.CharacterSelection, Shown);
         Tap("buttonNext");
         Tap("Tick");
         Assert.Equal((10, 1, 1), (PlayerPrefs.GetInt("coin"), PlayerPrefs.GetInt("Level-1"), PlayerPrefs.GetInt("Index")));
